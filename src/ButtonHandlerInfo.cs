@@ -1,0 +1,92 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class ButtonHandlerInfo : MonoBehaviour
+{
+    private bool isFaceBookInstalled;
+    // Start is called before the first frame update
+    void Start()
+    {
+        if (IsApplicationInstalled("com.facebook.katana"))
+        {
+            isFaceBookInstalled = true;
+        }
+        else
+        {
+            isFaceBookInstalled = false;
+        }
+    }
+
+	private void ClickSound()
+	{
+        SoundsManager.Instance.ChangeSoundsStatus();
+	}
+
+    private void ClickMusic()
+	{
+        AudioManager.Instance.ChangeSoundsStatus();
+    }
+
+    private void ClickFB()
+	{
+		if (isFaceBookInstalled)
+		{
+            Application.OpenURL("fb://page/000000000000000");
+        }
+        else
+		{
+            Application.OpenURL("https://www.facebook.com/examplegamestudio");
+        }
+    }
+
+	private void ClickTW()
+	{
+		Application.OpenURL("https://www.twitter.com/examplegamestudio");
+	}
+
+	private void ClickMail()
+	{
+	}
+
+	private void ClickRestore()
+	{
+	}
+
+    private void ClickTutorial()
+    {
+        SceneManager.LoadScene("Tutorial");
+    }
+
+    private void ClickMain()
+	{
+        SceneManager.LoadScene("Main");
+    }
+
+    public bool IsApplicationInstalled(string package)
+    {
+        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject pm = ca.Call<AndroidJavaObject>("getPackageManager");
+
+        AndroidJavaObject installedPackages = pm.Call<AndroidJavaObject>("getInstalledPackages", 0);
+        int size = installedPackages.Call<int>("size");
+
+        for (int i = 0; i < size; i++)
+        {
+            AndroidJavaObject jo = installedPackages.Call<AndroidJavaObject>("get", i);
+            string packageNew = jo.Get<string>("packageName");          
+            if (packageNew.CompareTo(package) == 0)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    #region purchase-handler
+    public void FaildPurchase(string purchase)
+    {
+        Debug.Log("FAILDS PURCHASE : " + purchase);
+    }
+    #endregion
+}
