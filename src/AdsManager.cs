@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
 using System.Linq.Expressions;
-using ArabicSupport;
 using UnityEngine.SceneManagement;
 
 public class AdsManager : MonoBehaviour

@@ -8,7 +8,6 @@ using System.Linq;
 
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.BasicApi.SavedGame;
 
 [Serializable]
 public class HexagonData 

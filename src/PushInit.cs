@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Facebook.Unity;
 
 
 public class PushInit : MonoBehaviour {

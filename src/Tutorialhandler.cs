@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Facebook.Unity;
 
 /// <summary>
 /// Runs the tutorial scene. It advances messages on button clicks, places the hand hint over the

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ParticlesPlacedContainer : ParticleContainer
+{
+    public void ActiveParticle(int indexColor)
+    {
+        particleColor = ImageLoader.instance.particleColor[indexColor];
+        ActiveParticle();
+    }
+}

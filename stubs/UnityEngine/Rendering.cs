@@ -1,0 +1,50 @@
+// Stand-in for Unity's Renderer, SpriteRenderer and TextMesh: the state the game sets, for the text renderer of the player.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        [SerializeField] bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; }
+        }
+    }
+
+    public sealed class SpriteRenderer : Renderer
+    {
+        [SerializeField] Sprite m_Sprite;
+        [SerializeField] Color m_Color = Color.white;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
+
+        public Color color
+        {
+            get { return m_Color; }
+            set { m_Color = value; }
+        }
+    }
+
+    public sealed class TextMesh : Component
+    {
+        [SerializeField] string m_Text = "";
+        [SerializeField] Color m_Color = Color.white;
+
+        public string text
+        {
+            get { return m_Text; }
+            set { m_Text = value; }
+        }
+
+        public Color color
+        {
+            get { return m_Color; }
+            set { m_Color = value; }
+        }
+    }
+}

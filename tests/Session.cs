@@ -1,0 +1,45 @@
+// Starts the player on a fresh engine and its own data folder, as a new install of the game would.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Session
+{
+    public readonly string DataPath;
+    public GamePlayer Player;
+
+    public Session()
+    {
+        DataPath = Path.Combine(Path.GetTempPath(), "hexa-tests", Guid.NewGuid().ToString("N"));
+        Constants.mode = 0;
+        Launch();
+    }
+
+    // Launches the game again on the same data, as the app started anew.
+    public void Launch()
+    {
+        Player?.Quit();
+        Constants.mode = 0;
+        Player = new GamePlayer(DataPath);
+    }
+
+    public string Do(params string[] commands)
+    {
+        string output = string.Empty;
+        foreach (string command in commands)
+        {
+            output += Player.Do(command);
+        }
+        return output;
+    }
+
+    public string Scene => Engine.ActiveScene;
+
+    public static T Find<T>(string name) where T : Component
+    {
+        return GameObject.Find(name).GetComponent<T>();
+    }
+}
