@@ -127,12 +127,13 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            return (T)(object)FindInChildren(this, typeof(T));
+            return (T)(object)FindInChildren(this, typeof(T), true);
         }
 
-        static Component FindInChildren(GameObject go, Type type)
+        // The object itself is always searched; its children only when active.
+        static Component FindInChildren(GameObject go, Type type, bool self)
         {
-            if (!go.activeInHierarchy)
+            if (!self && !go.activeInHierarchy)
             {
                 return null;
             }
@@ -143,7 +144,7 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform.children)
             {
-                c = FindInChildren(child.gameObject, type);
+                c = FindInChildren(child.gameObject, type, false);
                 if (c != null)
                 {
                     return c;
