@@ -220,6 +220,11 @@ public class GamePlayer
         {
             line.Append(" (shaking)");
         }
+        float turn = go.transform.rotation.eulerAngles.z;
+        if (Math.Round(turn) % 360 != 0)
+        {
+            line.Append(string.Format(CultureInfo.InvariantCulture, " turned {0:0}", turn));
+        }
         Vector3 p = go.transform.position;
         line.Append(string.Format(CultureInfo.InvariantCulture, " @{0:0},{1:0}", p.x, p.y));
         if (!Visible(go))

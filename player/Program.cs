@@ -38,6 +38,10 @@ public static class Program
                 break;
             }
             Console.Write(player.Do(line));
+            if (Engine.QuitRequested)
+            {
+                break;
+            }
         }
         player.Quit();
         return 0;

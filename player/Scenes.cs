@@ -285,7 +285,9 @@ public static class Scenes
         Button("Store", common, handler, "ClickStore", 250, 850);
         IapButton("NoAds", "no_ads", handler, "ClickNoAds", 0, 850).transform.SetParent(common.transform, true);
         Child(common, "NoAds").AddComponent<StatusNoAds>();
-        Button("ReleaseMagnifier", common, handler, "ReliseMagnifier", 0, -850);
+        GameObject release = Button("ReleaseMagnifier", common, handler, "ReliseMagnifier", 0, -850);
+        release.GetComponent<Button>().onClick.AddListener(() => release.SetActive(false));
+        release.SetActive(false);
 
         canvas.particles = SpriteObject("particles", over, 0, 600);
         Label("EarnedDiamonds", over, null, 0, 100).AddComponent<TextFinalDiamonds>();
@@ -294,7 +296,7 @@ public static class Scenes
         message.gameOver = "GameOver";
         message.newBest = "NewBestScore";
         Button("New Game", over, handler, "ClickNewGameFromGameOver", 0, -200, "NewGame");
-        Button("Magnifier", over, handler, "ClickMagnifier", -300, -400);
+        Button("Magnifier", over, handler, "ClickMagnifier", -300, -400).GetComponent<Button>().onClick.AddListener(() => release.SetActive(true));
         Button("GC", over, handler, "ClickGC", 0, -400);
         Button("LB", over, handler, "ClickLB", 150, -400);
         Button("InfoScore", over, handler, "ClickInfoScore", 300, 100);

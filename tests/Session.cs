@@ -23,6 +23,10 @@ public class Session
     {
         Player?.Quit();
         Constants.mode = 0;
+        GameSettings.tunichRules = false;
+        GameSettings.tutorialVersion = 0;
+        GameSettings.fastExplosion = false;
+        UnityEngine.Random.InitState(7);
         Player = new GamePlayer(DataPath);
     }
 
@@ -37,6 +41,14 @@ public class Session
     }
 
     public string Scene => Engine.ActiveScene;
+
+    // Plays the tutorial's first launch away: the next launch opens Main.
+    public static Session PastTutorial()
+    {
+        Session s = new Session();
+        s.Launch();
+        return s;
+    }
 
     public static T Find<T>(string name) where T : Component
     {
