@@ -364,6 +364,7 @@ public class AdsManager : MonoBehaviour
             {
                 OBMENO_Analytics.Instance.Mixpanel_InterstitialShown(Constants.placementsInterstitial[placement]);
 
+                canShowInterstitial = false;
                 notDiamondsOnRW = true;
                 ShowRewardedVideo();
             }
