@@ -5,12 +5,12 @@ public class sliceTunich : MonoBehaviour
 {
 	void Awake () 
 	{
+		// Collapses to zero scale, so the slice stays invisible until something scales it up.
+		gameObject.transform.localScale = Vector3.zero;
 	}
 	
 	void Start () 
 	{
-		// Collapses to zero scale, so the slice stays invisible until something scales it up.
-		gameObject.transform.localScale = Vector3.zero;
 	}
 	
 	void Update () {

@@ -200,7 +200,9 @@ public class JobTests
         Board(s, 0, (h, p) => { Fill(h.hexagons[0], 0, 1); Fill(h.hexagons[1], 0, 1, 2); Fill(h.hexagons[2], 0); });
         s.Launch();
         Assert.Equal("Game", s.Scene);
-        s.Do("click Got it", "tap Tunich", "wait 3");
+        s.Do("click Got it");
+        Assert.All(Session.Find<TunichSlicerHandler>("tunich2").slices, slice => Assert.Equal(Vector3.one, slice.transform.localScale));
+        s.Do("tap Tunich", "wait 3");
         Assert.Empty(Hex(0).elementsFilled);
         Assert.Empty(Hex(1).elementsFilled);
         Assert.Single(Hex(2).elementsFilled);

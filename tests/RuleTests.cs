@@ -1,5 +1,4 @@
-// The rules the jobs rest on (bomb choice, new pieces by score, scoring, tunich sizes, game over, unlocks,
-// reload, free-video cooldown, saved boards, secure prefs, back key), each through the player's scenes.
+// The rules the jobs rest on, each through the player's scenes with preconditions in the game's own stored data.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,8 +11,6 @@ using Xunit;
 
 public class RuleTests
 {
-    static readonly string[] Modes = { "Easy", "Medium", "Hard" };
-
     // A stored game of one mode, opened from Main as the player comes back to it. board: six hexagons, per
     // slot a colour digit or '.'; pieces: three "rotation:colour" or '.' (off).
     static Session Open(int mode, string board, string pieces, int score, int tunich = 0, int slices = 0,
@@ -31,38 +28,30 @@ public class RuleTests
         PlayerPrefsX.SetBool("alreadyGetTunichRules", true);
         prefs?.Invoke();
         HexagonContainer hexagons = new HexagonContainer();
-        string[] hexes = board.Split(' ');
-        for (int i = 0; i < 6; i++)
+        foreach (string h in board.Split(' '))
         {
-            HexagonData d = new HexagonData { name = "Hexagon" + i, elementsFilled = new List<int>(), elementsFilledColors = new List<int>() };
-            for (int j = 0; j < 6; j++)
-            {
-                if (hexes[i][j] != '.')
-                {
-                    d.elementsFilled.Add(j);
-                }
-                d.elementsFilledColors.Add(hexes[i][j] == '.' ? 100 : hexes[i][j] - '0');
-            }
-            hexagons.hexagons.Add(d);
+            hexagons.hexagons.Add(new HexagonData { name = "Hexagon" + hexagons.hexagons.Count,
+                elementsFilled = Enumerable.Range(0, 6).Where(j => h[j] != '.').ToList(),
+                elementsFilledColors = h.Select(c => c == '.' ? 100 : c - '0').ToList() });
         }
         PieceContainer container = new PieceContainer();
-        string[] ps = pieces.Split(' ');
-        for (int i = 0; i < 3; i++)
+        foreach (string p in pieces.Split(' '))
         {
-            string[] p = ps[i].Split(':');
-            container.pieces.Add(new PieceData { name = "Piece" + i, isOn = p.Length == 2,
-                rotationIndex = p.Length == 2 ? int.Parse(p[0]) : 100, indexSpriteColor = p.Length == 2 ? int.Parse(p[1]) : 100 });
+            int[] rc = p == "." ? new[] { 100, 100 } : p.Split(':').Select(int.Parse).ToArray();
+            container.pieces.Add(new PieceData { name = "Piece" + container.pieces.Count, isOn = p != ".", rotationIndex = rc[0], indexSpriteColor = rc[1] });
         }
         File.WriteAllText(Path.Combine(s.DataPath, "hexagons" + mode + ".json"), JsonUtility.ToJson(hexagons));
         File.WriteAllText(Path.Combine(s.DataPath, "pieces" + mode + ".json"), JsonUtility.ToJson(container));
         s.Launch();
         GameSettings.tunichRules = rules;
-        s.Do("tap " + Modes[mode], "click Play");
+        s.Do("tap " + new[] { "Easy", "Medium", "Hard" }[mode], "click Play");
         return s;
     }
 
     static GameController Controller => Session.Find<GameController>("GameController");
     static int Score => Session.Find<Score>("Score").GetScore();
+    static string Diamonds => GameObject.Find("diamonds text").GetComponent<Text>().text;
+    static string ActiveTunich => GameObject.Find("Tunich").transform.Cast<Transform>().Single(t => t.gameObject.activeSelf && t.name.StartsWith("tunich")).name;
 
     static string Board()
     {
@@ -70,18 +59,20 @@ public class RuleTests
             Session.Find<Hexagon>("Hexagon" + i).elementsFilledColor.Select(c => c == 100 ? "." : c.ToString()))));
     }
 
-    const string Mixed = "0123.. 01.... 111... 2..... ...... 33333.";
+    // Uncomplete (mixed) 2 and 4 slices, one-colour 5, 1 and 3 slices, one clear; and sparser boards.
+    const string Mixed = "01.... 0123.. 11111. 2..... ...... 333...";
     const string Few = "01.... 3..... 4444.. ...... ...... ......";
+    const string Sparse = "01.... ...... 2..... ...... ...... ......";
 
     // Bomb: the tunich of each mode/size (full at start), the hexagons it chooses (uncomplete ones by most
     // slices, then one-colour ones by fewest, never clear ones), the points they give (slices x 1/2/4 per
     // mode, x multiply under tunichRules) and the next tunich.
     [Theory]
-    [InlineData(0, 0, false, Mixed, "tunich1>tunich2", "0", 4)]
+    [InlineData(0, 0, false, Mixed, "tunich1>tunich2", "1", 4)]
     [InlineData(0, 1, false, Mixed, "tunich2>tunich3", "01", 6)]
-    [InlineData(0, 2, false, Mixed, "tunich3>tunich3", "013", 7)]
+    [InlineData(0, 2, false, Sparse, "tunich3>tunich3", "02", 3)]
     [InlineData(1, 0, false, Few, "tunich3>tunich4", "012", 14)]
-    [InlineData(1, 1, false, Few, "tunich4>tunich6", "012", 14)]
+    [InlineData(1, 1, false, Mixed, "tunich4>tunich6", "0135", 20)]
     [InlineData(1, 2, false, Mixed, "tunich6>tunich6", "012345", 30)]
     [InlineData(2, 0, false, Mixed, "tunich6>tunich6", "012345", 60)]
     [InlineData(0, 0, true, Mixed, "tunich6>tunich6", "012345", 45)]
@@ -92,14 +83,13 @@ public class RuleTests
         Session s = Open(mode, board, ". . .", 1, tunich, size, rules, prefs: () => PlayerPrefs.SetInt("OBMENO_mtply0", 3));
         try
         {
-            Assert.Equal(names[0], GameObject.Find("Tunich").transform.Cast<Transform>().Single(t => t.gameObject.activeSelf && t.name.StartsWith("tunich")).name);
+            Assert.Equal(names[0], ActiveTunich);
             s.Do("tap Tunich");
             Assert.Equal(chosen, string.Concat(Controller.GetHexagonsToExplode().Select(h => h.name.Substring(7)).OrderBy(n => n)));
             s.Do("wait 3");
-            string[] before = board.Split(' ');
-            Assert.Equal(string.Join(" ", before.Select((h, i) => chosen.Contains((char)('0' + i)) ? "......" : h)), Board());
+            Assert.Equal(string.Join(" ", board.Split(' ').Select((h, i) => chosen.Contains((char)('0' + i)) ? "......" : h)), Board());
             Assert.Equal(1 + points, Score);
-            Assert.Equal(names[1], GameObject.Find("Tunich").transform.Cast<Transform>().Single(t => t.gameObject.activeSelf && t.name.StartsWith("tunich")).name);
+            Assert.Equal(names[1], ActiveTunich);
             Assert.Empty(Engine.Errors);
         }
         finally
@@ -119,12 +109,10 @@ public class RuleTests
         Session s = Open(0, ".0120. .01201 .01201 .01201 .01201 .01201", "5:0 . .", score);
         s.Do("drag Piece0 Hexagon0");
         Assert.Equal(score + 1, Score);
-        List<int> free = Controller.freeSlots;
-        Assert.Equal(new[] { 0, 0, 0, 0, 0, 0 }, free);
+        Assert.Equal(new[] { 0, 0, 0, 0, 0, 0 }, Controller.freeSlots);
         List<Piece> pieces = Controller._pieces.Select(p => p.GetComponent<Piece>()).ToList();
-        Console.WriteLine(string.Join(",", pieces.Select(p => p.rotationIndex + "/" + p.isOn)));
         Assert.All(pieces, p => Assert.True(p.isOn));
-        Assert.Equal(fit, pieces.Count(p => free.Contains(p.rotationIndex)));
+        Assert.Equal(fit, pieces.Count(p => p.rotationIndex == 0));
         Assert.Empty(Engine.Errors);
     }
 
@@ -175,8 +163,6 @@ public class RuleTests
         Assert.Empty(Engine.Errors);
     }
 
-    static string Diamonds => GameObject.Find("diamonds text").GetComponent<Text>().text;
-
     // Reload: free once after the freeze tip, then 250 diamonds for three new placeable pieces, then with
     // fewer than 250 the store opens.
     [Fact]
@@ -204,9 +190,8 @@ public class RuleTests
         Assert.Empty(Engine.Errors);
     }
 
-    // The free-video cooldown kept across launches: only a time later today (or early tomorrow) within
-    // 7300 s counts; yesterday, earlier today, beyond 7300 s or two days ahead clear it and the free
-    // video shows in the store.
+    // The stored free-video cooldown: only a time ahead (today, or tomorrow near midnight) within 7300 s
+    // counts; yesterday, earlier today, beyond 7300 s or two days ahead clear it and the store offers the video.
     [Theory]
     [InlineData(-86400, false)]
     [InlineData(-600, false)]
