@@ -187,6 +187,10 @@ public class GamePlayer
         {
             line.Append(" \"" + text.text.Replace("\n", " | ") + "\"");
         }
+        if (text != null && text.font != null)
+        {
+            line.Append(" {" + text.font.name + "}");
+        }
         TextMesh mesh = go.GetComponent<TextMesh>();
         if (mesh != null && !string.IsNullOrEmpty(mesh.text))
         {
