@@ -31,8 +31,7 @@ public class JobTests
         HexagonContainer h = JsonUtility.FromJson<HexagonContainer>(File.ReadAllText(Path.Combine(shipped, "hexagons.json")));
         PieceContainer p = JsonUtility.FromJson<PieceContainer>(File.ReadAllText(Path.Combine(shipped, "pieces.json")));
         edit(h, p);
-        File.WriteAllText(Path.Combine(s.DataPath, "hexagons" + mode + ".json"), JsonUtility.ToJson(h));
-        File.WriteAllText(Path.Combine(s.DataPath, "pieces" + mode + ".json"), JsonUtility.ToJson(p));
+        s.SaveBoard(mode, h, p);
     }
 
     static void Fill(HexagonData h, params int[] colours)

@@ -27,8 +27,7 @@ public class JobTests2
         {
             pieces.pieces.Add(new PieceData { name = "Piece" + i, rotationIndex = 0, indexSpriteColor = i, isOn = true });
         }
-        File.WriteAllText(Path.Combine(s.DataPath, "hexagons0.json"), JsonUtility.ToJson(hexagons));
-        File.WriteAllText(Path.Combine(s.DataPath, "pieces0.json"), JsonUtility.ToJson(pieces));
+        s.SaveBoard(0, hexagons, pieces);
         SecurePlayerPrefs.SetInt("score0", score, "!074" + 0);
         SecurePlayerPrefs.SetInt("tutGift", 1, "118!giftTut");
     }

@@ -40,8 +40,7 @@ public class RuleTests
             int[] rc = p == "." ? new[] { 100, 100 } : p.Split(':').Select(int.Parse).ToArray();
             container.pieces.Add(new PieceData { name = "Piece" + container.pieces.Count, isOn = p != ".", rotationIndex = rc[0], indexSpriteColor = rc[1] });
         }
-        File.WriteAllText(Path.Combine(s.DataPath, "hexagons" + mode + ".json"), JsonUtility.ToJson(hexagons));
-        File.WriteAllText(Path.Combine(s.DataPath, "pieces" + mode + ".json"), JsonUtility.ToJson(container));
+        s.SaveBoard(mode, hexagons, container);
         s.Launch();
         GameSettings.tunichRules = rules;
         s.Do("tap " + new[] { "Easy", "Medium", "Hard" }[mode], "click Play");

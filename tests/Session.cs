@@ -42,6 +42,13 @@ public class Session
 
     public string Scene => Engine.ActiveScene;
 
+    // Stores the board of a mode where and how the game saves it (hexagons{mode}.json, pieces{mode}.json).
+    public void SaveBoard(int mode, HexagonContainer hexagons, PieceContainer pieces)
+    {
+        File.WriteAllText(Path.Combine(DataPath, "hexagons" + mode + ".json"), JsonUtility.ToJson(hexagons));
+        File.WriteAllText(Path.Combine(DataPath, "pieces" + mode + ".json"), JsonUtility.ToJson(pieces));
+    }
+
     // Plays the tutorial's first launch away: the next launch opens Main.
     public static Session PastTutorial()
     {
