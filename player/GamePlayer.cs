@@ -90,7 +90,12 @@ public class GamePlayer
                 Engine.KeyDown(KeyCode.Escape);
                 break;
             case "wait":
-                Engine.Run(float.Parse(argument, CultureInfo.InvariantCulture));
+                float seconds;
+                if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                {
+                    goto default;
+                }
+                Engine.Run(seconds);
                 return null;
             case "push":
                 OneSignal.OpenNotification(new Dictionary<string, object> { { "gift", argument } });
@@ -123,11 +128,12 @@ public class GamePlayer
         {
             return "no piece " + pieceName + " or hexagon " + hexagonName;
         }
-        GameObject pieceObject = piece.GetComponentInChildren<PieceObject>().gameObject;
-        if (!Engine.SendMouse(pieceObject, "OnMouseDown"))
+        PieceObject held = piece.GetComponentInChildren<PieceObject>();
+        if (held == null || !Engine.SendMouse(held.gameObject, "OnMouseDown"))
         {
             return pieceName + " can't be picked up now";
         }
+        GameObject pieceObject = held.gameObject;
         Vector3 target = hexagon.transform.position - (pieceObject.transform.position - piece.transform.position);
         Engine.MousePosition = UnityEngine.Camera.main.WorldToScreenPoint(new Vector3(target.x, target.y - 44f, pieceObject.transform.position.z));
         Engine.SendMouse(pieceObject, "OnMouseDrag");
