@@ -46,6 +46,7 @@ public class ButtonHandlerInfo : MonoBehaviour
 
 	private void ClickMail()
 	{
+		Application.OpenURL("mailto:examplegamestudio@example.com");
 	}
 
 	private void ClickRestore()

@@ -159,6 +159,7 @@ public class JobTests2
         Assert.Equal("https://www.facebook.com/examplegamestudio", Engine.OpenedUrls.Last());
         s.Do("installed com.facebook.katana", "click Main", "click Info", "click FB");
         Assert.Equal("fb://page/000000000000000", Engine.OpenedUrls.Last());
+        Assert.Contains("url: mailto:examplegamestudio@example.com", s.Do("click Mail"));
         Assert.True(Off("IC_sfx"));
         Assert.False(Off("IC_music"));
         for (int i = 0; i < 10; i++)
