@@ -239,7 +239,7 @@ public class DialogsLevel : MonoBehaviour
         if (SceneManager.GetActiveScene().name == "Game")
         {
             GameObject.Find("GameController").SendMessage("Save");
-            Constants.mode = 2;
+            Constants.mode = titleUnlocked.GetComponent<LabelTextLevel>().level + 1;
             PlayerPrefs.SetInt("mode", Constants.mode);
         }
         else if (SceneManager.GetActiveScene().name == "Main")

@@ -141,7 +141,7 @@ public class RuleTests
     }
 
     // Game over unlocks Medium at 500 in Easy and Hard at 1000 in Medium (score after the last slice: stored
-    // score + 1 x the mode's factor).
+    // score + 1 x the mode's factor); Play Level opens Game in the unlocked mode.
     [Theory]
     [InlineData(0, 498, 0, null)]
     [InlineData(0, 499, 0, "unlockedMedium")]
@@ -158,6 +158,10 @@ public class RuleTests
         if (key != null)
         {
             Assert.Equal(mode, Session.Find<LabelTextLevel>("titleUnlocked").level);
+            s.Do("click Play Level", "wait 1");
+            Assert.Equal("Game", s.Scene);
+            Assert.Equal(mode + 1, Constants.mode);
+            Assert.NotNull(GameObject.Find(mode == 0 ? "tunich3" : "tunich6"));
         }
         Assert.Empty(Engine.Errors);
     }
