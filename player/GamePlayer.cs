@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public class GamePlayer
 {
     const float settle = 1f;
-    int seenUrls, seenErrors, seenAds, seenDesign, seenMixpanel, seenAppsFlyer;
+    int seenUrls, seenSounds, seenErrors, seenAds, seenDesign, seenMixpanel, seenAppsFlyer;
 
     public GamePlayer(string dataPath, int width = 1080, int height = 1920, SystemLanguage language = SystemLanguage.English)
     {
@@ -225,7 +225,7 @@ public class GamePlayer
         {
             line.Append(" (untouchable)");
         }
-        Animator animator = go.GetComponent<Animator>();
+        Animator animator = go.GetComponent<PieceObject>() != null ? go.transform.parent.GetComponent<Animator>() : go.GetComponent<Animator>();
         if (animator != null && animator.lastTrigger == "shake")
         {
             line.Append(" (shaking)");
@@ -256,11 +256,12 @@ public class GamePlayer
         return true;
     }
 
-    // What reached the ad, analytics, URL and log stand-ins since the last command.
+    // What reached the audio, ad, analytics, URL and log stand-ins since the last command.
     string News()
     {
         StringBuilder news = new StringBuilder();
         seenUrls = Append(news, "url: ", Engine.OpenedUrls, seenUrls);
+        seenSounds = Append(news, "sound: ", Engine.PlayedSounds, seenSounds);
         seenAds = Append(news, "ad: ", MoPub.Log, seenAds);
         seenDesign = Append(news, "analytics: ", GameAnalyticsSDK.GameAnalytics.Events, seenDesign);
         seenMixpanel = Append(news, "analytics: ", Mixpanel.Events, seenMixpanel);

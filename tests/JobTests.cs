@@ -246,6 +246,8 @@ public class JobTests
         Assert.NotNull(GameObject.Find("Dialog Tip"));
         Assert.True(Shaking(0));
         Assert.False(Shaking(1) || Shaking(2));
+        Assert.Contains("(shaking)", s.Do("show Piece0"));
+        Assert.DoesNotContain("(shaking)", s.Do("show Piece1"));
         s.Do("click Tip OK");
         Assert.NotNull(GameObject.Find("forceReload"));
         Assert.Equal(Session.Find<ReloadCostColor>("reload cost").free.ToString(), Text("reload cost"));

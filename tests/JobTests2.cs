@@ -234,7 +234,9 @@ public class JobTests2
         s.Do("click Info", "click Music", "click Main");
         Assert.Equal("loop_main", music.clip.name);
         Assert.True(music.isPlaying && !music.mute);
-        s.Do("click Play", "click Tip OK", "drag Piece0 Hexagon3");
+        string played = s.Do("click Play", "click Tip OK", "drag Piece0 Hexagon3");
+        Assert.Contains("sound: loop_game", played);
+        Assert.Contains("sound: sfx_piece_dropped", played);
         Assert.Equal("loop_game", music.clip.name);
         Assert.Equal("sfx_piece_dropped", SoundsManager.Instance.adHexagons.lastPlayed.name);
         s.Do("click Ignore", "wait 1");
@@ -244,6 +246,7 @@ public class JobTests2
         s.Launch();
         Assert.False(AudioManager.Instance.ad.mute);
         Assert.All(SoundsManager.Instance.audiosources, a => Assert.True(a.mute));
+        Assert.DoesNotContain("sound: sfx_", s.Do("click Play"));
         Assert.Empty(Engine.Errors);
     }
 }

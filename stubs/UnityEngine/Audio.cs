@@ -1,4 +1,5 @@
-// Stand-in for Unity's AudioSource and AudioListener: playback state only (lastPlayed keeps the last clip played).
+// Stand-in for Unity's AudioSource and AudioListener: playback state only (lastPlayed keeps the last clip played;
+// a clip that starts on an unmuted source is added to Engine.PlayedSounds).
 using System;
 
 namespace UnityEngine
@@ -49,6 +50,7 @@ namespace UnityEngine
         {
             playing = true;
             lastPlayed = m_Clip;
+            Heard(m_Clip);
         }
 
         public void Stop()
@@ -59,6 +61,15 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip)
         {
             lastPlayed = clip;
+            Heard(clip);
+        }
+
+        void Heard(AudioClip played)
+        {
+            if (!m_Mute && played != null)
+            {
+                Engine.PlayedSounds.Add(played.name);
+            }
         }
 
         internal override void EngineEnable()

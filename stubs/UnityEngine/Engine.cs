@@ -18,6 +18,7 @@ namespace UnityEngine
         public static string Version = "1.0";
         public static List<string> InstalledPackages = new List<string>();
         public static List<string> OpenedUrls = new List<string>();
+        public static List<string> PlayedSounds = new List<string>();
         public static bool QuitRequested;
         public static List<string> Errors = new List<string>();
         public static event Action OnReset;
@@ -204,6 +205,7 @@ namespace UnityEngine
             ActiveScene = "";
             Errors.Clear();
             OpenedUrls.Clear();
+            PlayedSounds.Clear();
             QuitRequested = false;
             PlayerPrefs.ClearCache();
             Resources.ClearCache();
