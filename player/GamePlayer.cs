@@ -106,6 +106,9 @@ public class GamePlayer
             case "resume":
                 Engine.ApplicationPause(false);
                 break;
+            case "skip":
+                MoPub.CloseNextVideoEarly = true;
+                return null;
             case "installed":
                 Engine.InstalledPackages.Add(argument);
                 return null;
@@ -113,7 +116,7 @@ public class GamePlayer
                 Engine.ApplicationQuit();
                 return null;
             default:
-                return "commands: click NAME, tap NAME, drag PIECE HEXAGON, back, wait SECONDS, push DIAMONDS, pause, resume, installed PACKAGE, show [NAME], quit";
+                return "commands: click NAME, tap NAME, drag PIECE HEXAGON, back, wait SECONDS, push DIAMONDS, skip, pause, resume, installed PACKAGE, show [NAME], quit";
         }
         Engine.Run(settle);
         return null;

@@ -173,7 +173,8 @@ public class AdsManager : MonoBehaviour
     {
         // Rewarded video events
         MoPubManager.onRewardedVideoLoadedEvent += onRewardedVideoLoadedEvent;
-        MoPubManager.onRewardedVideoShownEvent += onRewardedVideoSucceed;
+        MoPubManager.onRewardedVideoReceivedRewardEvent += (adUnitId, label, amount) => onRewardedVideoSucceed(adUnitId);
+        MoPubManager.onRewardedVideoClosedEvent += onRewardedVideoClosed;
         MoPubManager.onRewardedVideoExpiredEvent += onRewardedVideoExpired;
         MoPubManager.onRewardedVideoFailedToPlayEvent += onRewardedVideoFailedToPlay;
         MoPubManager.onRewardedVideoFailedEvent += onRewardedVideoFailedEvent;
@@ -519,6 +520,7 @@ public class AdsManager : MonoBehaviour
     {
         rewardedVideoAdUnitsLoaded = new List<string>();
         notInterstitialToShowOnResume = false;
+        notDiamondsOnRW = false;
         FetchVideos();
     }
 
@@ -526,6 +528,7 @@ public class AdsManager : MonoBehaviour
     {
         rewardedVideoAdUnitsLoaded = new List<string>();
         notInterstitialToShowOnResume = false;
+        notDiamondsOnRW = false;
         FetchVideos();
     }
 
@@ -547,6 +550,8 @@ public class AdsManager : MonoBehaviour
 
     void onRewardedVideoClosed(string adUnitId)
     {
+        notDiamondsOnRW = false;
+        FetchVideos();
     }
 
     //############################################################################################
@@ -641,12 +646,9 @@ public class AdsManager : MonoBehaviour
                 {
                     resumeTime = System.DateTime.Now;
 
-                    if (resumeTime.Day == pauseTime.Day)
+                    if ((resumeTime - pauseTime).TotalMinutes >= 1)
                     {
-                        if (resumeTime.Hour != pauseTime.Hour || resumeTime.Minute != pauseTime.Minute)
-                        {
-                            showInterstitialOnResume();
-                        }
+                        showInterstitialOnResume();
                     }
                 }
                 

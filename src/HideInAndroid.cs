@@ -3,10 +3,12 @@ using UnityEngine;
 public class HideInAndroid : MonoBehaviour {
 
 	/// <summary>
-	/// Deactivates this object the first time it starts, on any platform.
+	/// Deactivates this object the first time it starts, on Android only.
 	/// </summary>
 	void Start () {
+#if UNITY_ANDROID
 		gameObject.SetActive (false);
+#endif
 	}
 
 	void Update () {

@@ -184,7 +184,7 @@ public class PieceObject : MonoBehaviour
         {
             Debug.Log("EXIT FROM = " + other.gameObject.name);
             
-            if (this.piece.GetComponent<Piece>().currentRecive != null)
+            if (this.piece.GetComponent<Piece>().currentRecive == other.gameObject)
             {
                 this.piece.GetComponent<Piece>().currentRecive = null;
             }

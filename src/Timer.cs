@@ -84,10 +84,10 @@ public class Timer : MonoBehaviour
 		System.DateTime target = new System.DateTime (year, month, day, hours, minutes, seconds);
 		System.DateTime now = System.DateTime.Now;
 
-		if (target.DayOfYear < now.DayOfYear || target.DayOfYear > now.DayOfYear + 1)
+		if (target.Date < now.Date || target.Date > now.Date.AddDays (1))
 			return 0;
 		
-		if (target.DayOfYear > now.DayOfYear) {
+		if (target.Date > now.Date) {
 			nextday = true;
 		}
 

@@ -123,7 +123,9 @@ public class JobTests2
         IAPButton.paid = true;
         s.Do("click Pack 500");
         Assert.Equal(500, Diamonds());
-        s.Do("click Store", "click Free Video");
+        s.Do("click Store", "skip", "click Free Video", "wait 1"); // closed before its end: no reward
+        Assert.Equal(500, Diamonds());
+        s.Do("click Free Video");
         Assert.Equal(750, Diamonds());
         Assert.Equal("750", Text("diamonds text"));
         Assert.Empty(Engine.Errors);

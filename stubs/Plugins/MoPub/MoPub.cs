@@ -20,6 +20,8 @@ public static class MoPub
 {
     public static List<string> Log = new List<string>();
     public static bool BannerShown;
+    // Set by the player's `skip`: the user closes the next rewarded video before its end.
+    public static bool CloseNextVideoEarly;
 
     static MoPub()
     {
@@ -27,6 +29,7 @@ public static class MoPub
         {
             Log.Clear();
             BannerShown = false;
+            CloseNextVideoEarly = false;
         };
     }
 
@@ -78,7 +81,21 @@ public static class MoPub
     public static void showRewardedVideo(string adUnitId)
     {
         Record("rewarded shown " + adUnitId);
-        MoPubManager.Later(() => MoPubManager.RewardedVideoShown(adUnitId));
+        bool watched = !CloseNextVideoEarly;
+        CloseNextVideoEarly = false;
+        MoPubManager.Later(() =>
+        {
+            MoPubManager.RewardedVideoShown(adUnitId);
+            if (watched)
+            {
+                MoPubManager.RewardedVideoReceivedReward(adUnitId);
+            }
+            else
+            {
+                Record("rewarded closed before its end " + adUnitId);
+            }
+            MoPubManager.RewardedVideoClosed(adUnitId);
+        });
     }
 
     public static void showInterstitialAd(string adUnitId)
@@ -110,6 +127,8 @@ public class MoPubManager : MonoBehaviour
 {
     public static event Action<string> onRewardedVideoLoadedEvent;
     public static event Action<string> onRewardedVideoShownEvent;
+    public static event Action<string, string, float> onRewardedVideoReceivedRewardEvent;
+    public static event Action<string> onRewardedVideoClosedEvent;
     public static event Action<string> onRewardedVideoExpiredEvent;
     public static event Action<string> onRewardedVideoFailedToPlayEvent;
     public static event Action<string> onRewardedVideoFailedEvent;
@@ -131,6 +150,8 @@ public class MoPubManager : MonoBehaviour
         {
             onRewardedVideoLoadedEvent = null;
             onRewardedVideoShownEvent = null;
+            onRewardedVideoReceivedRewardEvent = null;
+            onRewardedVideoClosedEvent = null;
             onRewardedVideoExpiredEvent = null;
             onRewardedVideoFailedToPlayEvent = null;
             onRewardedVideoFailedEvent = null;
@@ -182,6 +203,22 @@ public class MoPubManager : MonoBehaviour
         if (onRewardedVideoShownEvent != null)
         {
             onRewardedVideoShownEvent(adUnitId);
+        }
+    }
+
+    internal static void RewardedVideoReceivedReward(string adUnitId)
+    {
+        if (onRewardedVideoReceivedRewardEvent != null)
+        {
+            onRewardedVideoReceivedRewardEvent(adUnitId, "reward", 1f);
+        }
+    }
+
+    internal static void RewardedVideoClosed(string adUnitId)
+    {
+        if (onRewardedVideoClosedEvent != null)
+        {
+            onRewardedVideoClosedEvent(adUnitId);
         }
     }
 
