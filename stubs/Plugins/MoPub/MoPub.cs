@@ -85,7 +85,6 @@ public static class MoPub
         CloseNextVideoEarly = false;
         MoPubManager.Later(() =>
         {
-            MoPubManager.RewardedVideoShown(adUnitId);
             if (watched)
             {
                 MoPubManager.RewardedVideoReceivedReward(adUnitId);
@@ -126,7 +125,6 @@ public static class MoPub
 public class MoPubManager : MonoBehaviour
 {
     public static event Action<string> onRewardedVideoLoadedEvent;
-    public static event Action<string> onRewardedVideoShownEvent;
     public static event Action<string, string, float> onRewardedVideoReceivedRewardEvent;
     public static event Action<string> onRewardedVideoClosedEvent;
     public static event Action<string> onRewardedVideoExpiredEvent;
@@ -149,7 +147,6 @@ public class MoPubManager : MonoBehaviour
         Engine.OnReset += () =>
         {
             onRewardedVideoLoadedEvent = null;
-            onRewardedVideoShownEvent = null;
             onRewardedVideoReceivedRewardEvent = null;
             onRewardedVideoClosedEvent = null;
             onRewardedVideoExpiredEvent = null;
@@ -195,14 +192,6 @@ public class MoPubManager : MonoBehaviour
         if (onRewardedVideoLoadedEvent != null)
         {
             onRewardedVideoLoadedEvent(adUnitId);
-        }
-    }
-
-    internal static void RewardedVideoShown(string adUnitId)
-    {
-        if (onRewardedVideoShownEvent != null)
-        {
-            onRewardedVideoShownEvent(adUnitId);
         }
     }
 
