@@ -314,7 +314,7 @@ public class AdsManager : MonoBehaviour
                 {
                     if (InterstitialExtra.instance.AdsCounter.activeSelf)
                     {
-                        InterstitialExtra.instance.GetComponent<InterstitialExtra>().Reset();
+                        InterstitialExtra.instance.Reset();
                     }
                 }
                     

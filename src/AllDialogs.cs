@@ -487,7 +487,7 @@ public class AllDialogs : MonoBehaviour {
         {
             
             GameObject.Find("GameController").SendMessage("NewGameFromPause");
-            InterstitialExtra.instance.GetComponent<InterstitialExtra>().Reset();            
+            InterstitialExtra.instance.Reset();            
         }
     }
 

@@ -105,7 +105,7 @@ public class AspectHandler : MonoBehaviour {
             return aspect;
         }
 
-        float screenRatio = (float)Screen.width / (float)Screen.height;
+        float screenRatio = (float)Screen.width / Screen.height;
 
         float ratio16_9 = 9f / 16f;//9/16 --standard
         float ratio10_6 = 10f / 16f;//10/16

@@ -29,7 +29,7 @@ public class ButtonHandlerGame : MonoBehaviour {
 
     private void ClickNewGameFromGameOver()
     {
-        GameObject.Find("GameController").gameObject.SendMessage("NewGame");        
+        GameObject.Find("GameController").SendMessage("NewGame");        
     }
 
     private void ClickPause()
@@ -45,12 +45,12 @@ public class ButtonHandlerGame : MonoBehaviour {
 
     private void ClickGC()
     {
-        SocialManager.Instance.GetComponent<SocialManager>().ShowAchievement();
+        SocialManager.Instance.ShowAchievement();
     }
     
     private void ClickLB()
     {
-        SocialManager.Instance.GetComponent<SocialManager>().ShowLeaderBoard();
+        SocialManager.Instance.ShowLeaderBoard();
     }
 
     private void ClickStore()

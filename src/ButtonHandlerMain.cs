@@ -30,12 +30,12 @@ public class ButtonHandlerMain : MonoBehaviour
 
     private void ClickGC()
 	{
-        SocialManager.Instance.GetComponent<SocialManager>().ShowAchievement();
+        SocialManager.Instance.ShowAchievement();
     }
 
     private void ClickLB()
     {
-        SocialManager.Instance.GetComponent<SocialManager>().ShowLeaderBoard();
+        SocialManager.Instance.ShowLeaderBoard();
     }
 
     #region purchase-handler

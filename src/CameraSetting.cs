@@ -31,27 +31,27 @@ public class CameraSetting : MonoBehaviour
 
     public void SetPositionAtStart()
     {
-        if (AspectHandler.instance.GetComponent<AspectHandler>().GetRatio() == "9:16")
+        if (AspectHandler.instance.GetRatio() == "9:16")
         {
             main.orthographicSize = 333.5f;
             gameObject.transform.position = new Vector3(0, 0, -100);
         }
-        else if (AspectHandler.instance.GetComponent<AspectHandler>().GetRatio() == "10:16")
+        else if (AspectHandler.instance.GetRatio() == "10:16")
         {
             main.orthographicSize = 330f;
             gameObject.transform.position = new Vector3(0, 0, -100);
         }
-        else if (AspectHandler.instance.GetComponent<AspectHandler>().GetRatio() == "3:4")
+        else if (AspectHandler.instance.GetRatio() == "3:4")
         {
             main.orthographicSize = 270f;
             gameObject.transform.position = new Vector3(0, -15, -100);
         }
-        else if (AspectHandler.instance.GetComponent<AspectHandler>().GetRatio() == "2:3")
+        else if (AspectHandler.instance.GetRatio() == "2:3")
         {
             main.orthographicSize = 315f;
             gameObject.transform.position = new Vector3(0, 0, -100);
         }
-        else if (AspectHandler.instance.GetComponent<AspectHandler>().GetRatio() == "3:5")
+        else if (AspectHandler.instance.GetRatio() == "3:5")
         {
             main.orthographicSize = 330f;
             gameObject.transform.position = new Vector3(0, 0, -100);

@@ -257,13 +257,13 @@ public class GameController : MonoBehaviour
     {
         if (this.freeRefresh)
         {
-            GameObject.Find("diamonds").gameObject.SendMessage("RemoveForFree");
+            GameObject.Find("diamonds").SendMessage("RemoveForFree");
             this.freeRefresh = false;
             GameCanvas.instance.forceReload.SetActive(false);
         }
         else
         {
-            GameObject.Find("diamonds").gameObject.SendMessage("RemoveForRefresh");
+            GameObject.Find("diamonds").SendMessage("RemoveForRefresh");
         }
     }
 
@@ -755,7 +755,7 @@ public class GameController : MonoBehaviour
     public static Hexagon CreateHexagon(string path, Vector3 position, Quaternion rotation)
     {
         GameObject hexagonPrefab = Resources.Load<GameObject>(path);
-        GameObject instance = Instantiate(hexagonPrefab, position, rotation) as GameObject;
+        GameObject instance = Instantiate(hexagonPrefab, position, rotation);
         Hexagon hex = instance.GetComponent<Hexagon>() ?? instance.AddComponent<Hexagon>();
         GameObject.Find("GameController").GetComponent<GameController>()._hexagons.Add(instance);
         instance.transform.parent = GameObject.Find("GameController").GetComponent<GameController>().hexContainer.transform;
@@ -765,7 +765,7 @@ public class GameController : MonoBehaviour
 
     public static Hexagon CreateHexagon(HexagonData data, string path, Vector3 position, Quaternion rotation)
     {
-        Hexagon hexagon = CreateHexagon(path, position, rotation) as Hexagon;
+        Hexagon hexagon = CreateHexagon(path, position, rotation);
         hexagon.data = data;
         return hexagon;
     }
@@ -773,7 +773,7 @@ public class GameController : MonoBehaviour
     public static Piece CreatePiece(string path, Vector3 position, Quaternion rotation)
     {
         GameObject piecePrefab = Resources.Load<GameObject>(path);
-        GameObject instance = Instantiate(piecePrefab, Vector3.zero, rotation) as GameObject;
+        GameObject instance = Instantiate(piecePrefab, Vector3.zero, rotation);
         Piece newPie = instance.GetComponent<Piece>() ?? instance.AddComponent<Piece>();
         GameObject.Find("GameController").GetComponent<GameController>()._pieces.Add(instance);
         instance.transform.parent = GameObject.Find("GameController").GetComponent<GameController>().pContainer.transform;

@@ -13,7 +13,7 @@ public class HexagonsConatiner : MonoBehaviour {
 	/// Runs after Awake has set the position, so a 3:4 board is both lowered and scaled to 0.8.
 	/// </summary>
 	void Start () {
-		if (AspectHandler.instance.GetComponent<AspectHandler> ().GetRatio () == "3:4") {
+		if (AspectHandler.instance.GetRatio () == "3:4") {
 			transform.localScale = new Vector3 (0.8f, 0.8f, 0.8f);
 		}
 	}
@@ -27,19 +27,19 @@ public class HexagonsConatiner : MonoBehaviour {
 	/// </summary>
 	void SetPositionAtStart()
 	{
-		if (AspectHandler.instance.GetComponent<AspectHandler> ().GetRatio () == "9:16") {
+		if (AspectHandler.instance.GetRatio () == "9:16") {
 			transform.position = new Vector3 (0, 40, 0);
 		}
-		else if (AspectHandler.instance.GetComponent<AspectHandler> ().GetRatio () == "10:16") {
+		else if (AspectHandler.instance.GetRatio () == "10:16") {
 			transform.position = new Vector3 (0, 40, 0);
 		}
-		else if (AspectHandler.instance.GetComponent<AspectHandler> ().GetRatio () == "3:4") {
+		else if (AspectHandler.instance.GetRatio () == "3:4") {
 			transform.position = new Vector3 (0, 30, 0);
 		}
-		else if (AspectHandler.instance.GetComponent<AspectHandler> ().GetRatio () == "2:3") {
+		else if (AspectHandler.instance.GetRatio () == "2:3") {
 			transform.position = new Vector3 (0, 45, 0);
 		}
-		else if (AspectHandler.instance.GetComponent<AspectHandler> ().GetRatio () == "3:5") {
+		else if (AspectHandler.instance.GetRatio () == "3:5") {
 			transform.position = new Vector3 (0, 40, 0);
 		}
 	}	

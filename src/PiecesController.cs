@@ -18,24 +18,24 @@ public class PiecesController : MonoBehaviour
 
     public void SetPositionAtStart()
     {
-        if (AspectHandler.instance.GetComponent<AspectHandler>().GetRatio() == "9:16")
+        if (AspectHandler.instance.GetRatio() == "9:16")
         {
             this.transform.position = new Vector3(0f, 10f, 0f);   
         }
-        else if (AspectHandler.instance.GetComponent<AspectHandler>().GetRatio() == "10:16")
+        else if (AspectHandler.instance.GetRatio() == "10:16")
         {
             this.transform.position = new Vector3(0f, 15f, 0f);
         }
-        else if (AspectHandler.instance.GetComponent<AspectHandler>().GetRatio() == "3:4")
+        else if (AspectHandler.instance.GetRatio() == "3:4")
         {
             this.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
             this.transform.position = new Vector3(0f, 75f, 0f);
         }
-        else if (AspectHandler.instance.GetComponent<AspectHandler>().GetRatio() == "2:3")
+        else if (AspectHandler.instance.GetRatio() == "2:3")
         {
             this.transform.position = new Vector3(0f, 25f, 0f);
         }
-        else if (AspectHandler.instance.GetComponent<AspectHandler>().GetRatio() == "3:5")
+        else if (AspectHandler.instance.GetRatio() == "3:5")
         {
             this.transform.position = new Vector3(0f, 15f, 0f);
         }

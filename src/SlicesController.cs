@@ -29,11 +29,11 @@ public class SlicesController : MonoBehaviour {
 		{
 
 			//check if the element hexa filled contains the index of the slice
-			if(GetComponentInParent(typeof(Hexagon)).GetComponent<Hexagon>().elementsFilled.Contains(int.Parse(slice.name)))
+			if(GetComponentInParent<Hexagon>().elementsFilled.Contains(int.Parse(slice.name)))
 			{
 				//index of color serves as index in list of images to identify what sprite to use
 				//for this slice
-				int indexOfColor = GetComponentInParent(typeof(Hexagon)).GetComponent<Hexagon>().elementsFilledColor[int.Parse(slice.name)];
+				int indexOfColor = GetComponentInParent<Hexagon>().elementsFilledColor[int.Parse(slice.name)];
 				//when the index of color is a valid one
 				if(indexOfColor<ImageLoader.instance.spriteSlice.Count)
 				{
@@ -44,9 +44,9 @@ public class SlicesController : MonoBehaviour {
 				else
 				{
 					//remove this index from list
-					GetComponentInParent(typeof(Hexagon)).GetComponent<Hexagon>().elementsFilled.Remove(int.Parse(slice.name));
+					GetComponentInParent<Hexagon>().elementsFilled.Remove(int.Parse(slice.name));
 					//give it color not existing
-					GetComponentInParent(typeof(Hexagon)).GetComponent<Hexagon>().elementsFilledColor[int.Parse(slice.name)]=100;
+					GetComponentInParent<Hexagon>().elementsFilledColor[int.Parse(slice.name)]=100;
 				}
 
 			}

@@ -12,7 +12,7 @@ public class TextFinalDiamonds : MonoBehaviour {
 	}
 
 	void SetText(){
-		GetComponent<Text>().text=string.Empty +CounterCompletedHexagons.instance.TotalDiamondsEarned.ToString();
+		GetComponent<Text>().text=CounterCompletedHexagons.instance.TotalDiamondsEarned.ToString();
 		OBMENO_Analytics.Instance.ResourcesEvent_EarnedDiamonds (GAResourceFlowType.Source, Constants.GA_diamonds, CounterCompletedHexagons.instance.TotalDiamondsEarned, Constants.GA_reward, "gameOverDiamonds");
 	}
 }

@@ -96,13 +96,13 @@ public class TimerHandler : MonoBehaviour {
 		m=minutes.ToString();
 		h=hours.ToString();
 		
-		if(s.ToString().Length==1){
+		if(s.Length==1){
 			s="0"+sec.ToString();
 		}
-		if(m.ToString().Length==1){
+		if(m.Length==1){
 			m="0"+minutes.ToString();
 		}
-		if(h.ToString().Length==1){
+		if(h.Length==1){
 			h="0"+hours.ToString();
 		}
 		

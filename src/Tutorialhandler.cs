@@ -33,7 +33,7 @@ public class Tutorialhandler : MonoBehaviour
 
 		// On 3:4 screens the hand and every hint offset shrink to 80%, so an offset of 26 becomes
 		// 20.8.
-		if (AspectHandler.instance.GetComponent<AspectHandler>().GetRatio() == "3:4")
+		if (AspectHandler.instance.GetRatio() == "3:4")
 		{
 			scaler = 0.8f;
 			handHelper.transform.localScale = new Vector3 (0.8f, 0.8f, 0.8f);

@@ -49,11 +49,6 @@ namespace UnityEngine
             return owner.GetComponentInParent<T>();
         }
 
-        public Component GetComponentInParent(Type type)
-        {
-            return owner.GetComponentInParent(type);
-        }
-
         public void SendMessage(string methodName)
         {
             owner.SendMessage(methodName);
