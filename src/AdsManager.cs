@@ -413,7 +413,7 @@ public class AdsManager : MonoBehaviour
 
             InterstitialExtra.instance.Reset();
 
-            OBMENO_Analytics.Instance.Mixpanel_InterstitialShown(Constants.placementsInterstitial[3]);
+            OBMENO_Analytics.Instance.Mixpanel_InterstitialShown(Constants.placementsInterstitial[(int)Constants.placementIndex.RESUME]);
         }
         else
         {

@@ -526,7 +526,7 @@ public class AllDialogs : MonoBehaviour {
         }
         ClickClose();
         GameObject.Find("diamonds").SendMessage("AddDiamonds", freeDiamonds);
-        OBMENO_Analytics.Instance.ResourcesEvent_RewardedDiamonds(GameAnalyticsSDK.GAResourceFlowType.Source, Constants.GA_diamonds, 250, Constants.GA_reward, "videoAd");
+        OBMENO_Analytics.Instance.ResourcesEvent_RewardedDiamonds(GameAnalyticsSDK.GAResourceFlowType.Source, Constants.GA_diamonds, freeDiamonds, Constants.GA_reward, "videoAd");
         OBMENO_Analytics.Instance.Mixpanel_RWWatched("diamonds");
     }
 

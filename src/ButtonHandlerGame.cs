@@ -11,7 +11,7 @@ public class ButtonHandlerGame : MonoBehaviour {
     {        
         GameObject.Find("GameController").SendMessage("Save");
         SceneManager.LoadScene("Main");  
-        AdsManager.Instance.showInterstitial(2);
+        AdsManager.Instance.showInterstitial((int)Constants.placementIndex.BACK_MAIN);
     }
 
     private void ClickMagnifier()

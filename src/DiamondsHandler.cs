@@ -66,7 +66,7 @@ public class DiamondsHandler : MonoBehaviour
             RemoveDiamonds(refreshprice);
             GameObject.Find("GameController").GetComponent<GameController>().refresh.GetComponent<Refresh>().SendMessage("SetRefresh");
             GameObject.Find("GameController").GetComponent<GameController>().MoveOUTPieces();
-            OBMENO_Analytics.Instance.ResourcesEvent_ReloadTriangles(GameAnalyticsSDK.GAResourceFlowType.Sink, Constants.GA_diamonds, 250, Constants.GA_boost, "reloadBoost");
+            OBMENO_Analytics.Instance.ResourcesEvent_ReloadTriangles(GameAnalyticsSDK.GAResourceFlowType.Sink, Constants.GA_diamonds, refreshprice, Constants.GA_boost, "reloadBoost");
         }
         else
         {

@@ -1189,11 +1189,11 @@ public class GameController : MonoBehaviour
 
     void ShowInterstitialAtEnd()
     {
-        AdsManager.Instance.showRWorInterstitialEndGame(0);
+        AdsManager.Instance.showRWorInterstitialEndGame((int)Constants.placementIndex.GAME_OVER);
     }
     void ShowInterstitialNewGame()
     {
-        AdsManager.Instance.showRWorInterstitialEndGame(1);
+        AdsManager.Instance.showRWorInterstitialEndGame((int)Constants.placementIndex.NEW_GAME);
     }
 
     void ShowUnlock()

@@ -19,10 +19,10 @@ public class SaveData
 		pieceContainer = LoadPieces(pathPieces);
 
 		foreach(HexagonData hd in hexagonContainer.hexagons)
-            GameController.CreateHexagon(hd, "Prefabs/Hexagon", GameController.SetHexPosFirstLunch(hd.name), Quaternion.identity);
+            GameController.CreateHexagon(hd, GameController.hexagonPath, GameController.SetHexPosFirstLunch(hd.name), Quaternion.identity);
 
 		foreach(PieceData pd in pieceContainer.pieces)
-            GameController.CreatePiece(pd, "Prefabs/Piece", Vector3.zero, Quaternion.identity);
+            GameController.CreatePiece(pd, GameController.piecePath, Vector3.zero, Quaternion.identity);
 
 		// Raising an event with no subscriber throws, so OnLoaded needs a subscriber before Load
 		// runs. OnBeforeSave in Save needs one too.
