@@ -201,7 +201,7 @@ public class GameController : MonoBehaviour
 
         foreach (var item in _hexagons)
         {
-            item.transform.localPosition = new Vector3(SetHexPosFirstLunch(item.GetComponent<Hexagon>().data.name).x, SetHexPosFirstLunch(item.GetComponent<Hexagon>().data.name).y, SetHexPosFirstLunch(item.GetComponent<Hexagon>().data.name).z);
+            item.transform.localPosition = SetHexPosFirstLunch(item.GetComponent<Hexagon>().data.name);
         }
     }
 
@@ -632,8 +632,6 @@ public class GameController : MonoBehaviour
             }
         }
 
-        int completed = complete.Count + filledBySameColor.Count + uncomplete.Count;
-
         if (numberOfHexagonToExplode <= uncomplete.Count)
         {
             if (numberOfHexagonToExplode == uncomplete.Count)
@@ -826,12 +824,9 @@ public class GameController : MonoBehaviour
         if (!areAllPiecesOff() && isStart)
         {
             freeSlots.Clear();
-            List<int> listTemporal = new List<int>();
             foreach (GameObject item in _hexagons)
             {
-                listTemporal.Clear();
-                listTemporal = new List<int>(item.GetComponent<Hexagon>().GetPlaceblesOrientations());
-                freeSlots.AddRange(listTemporal);
+                freeSlots.AddRange(item.GetComponent<Hexagon>().GetPlaceblesOrientations());
             }
 
             for (int i = 0; i < _pieces.Count; i++)
@@ -875,12 +870,9 @@ public class GameController : MonoBehaviour
     void GenerateTutorialPieces()
     {
         freeSlots.Clear();
-        List<int> listTemporal = new List<int>();
         foreach (GameObject item in _hexagons)
         {
-            listTemporal.Clear();
-            listTemporal = new List<int>(item.GetComponent<Hexagon>().GetPlaceblesOrientations());
-            freeSlots.AddRange(listTemporal);
+            freeSlots.AddRange(item.GetComponent<Hexagon>().GetPlaceblesOrientations());
         }
 
         if (GameSettings.tutorialVersion == 0)
@@ -948,12 +940,9 @@ public class GameController : MonoBehaviour
 
         }
         freeSlots.Clear();
-        List<int> listTemporal = new List<int>();
         foreach (GameObject item in _hexagons)
         {
-            listTemporal.Clear();
-            listTemporal = new List<int>(item.GetComponent<Hexagon>().GetPlaceblesOrientations());
-            freeSlots.AddRange(listTemporal);
+            freeSlots.AddRange(item.GetComponent<Hexagon>().GetPlaceblesOrientations());
         }
         List<int> freeSlotsTemporalUnrepeated = new List<int>(this.freeSlots);
 
@@ -994,12 +983,9 @@ public class GameController : MonoBehaviour
 
         }
         freeSlots.Clear();
-        List<int> listTemporal = new List<int>();
         foreach (GameObject item in _hexagons)
         {
-            listTemporal.Clear();
-            listTemporal = new List<int>(item.GetComponent<Hexagon>().GetPlaceblesOrientations());
-            freeSlots.AddRange(listTemporal);
+            freeSlots.AddRange(item.GetComponent<Hexagon>().GetPlaceblesOrientations());
         }
         List<int> freeSlotsTemporalUnrepeated = new List<int>(this.freeSlots);
 
@@ -1151,7 +1137,6 @@ public class GameController : MonoBehaviour
         GameObject.Find("CanvasFixed").GetComponent<StatsHandler>().SendMessage("UpdateStats");
         isFinshed = true;
         lastScore = score.GetComponent<Score>().GetScore();
-        int lastScoreCopy = lastScore;
 
         int previousRecord2 = SecurePlayerPrefs.GetInt("_bs0", "901074!bestScore0");
         int previousRecord4 = SecurePlayerPrefs.GetInt("_bs2", "901074!bestScore2");
@@ -1159,7 +1144,7 @@ public class GameController : MonoBehaviour
         pGames = pGames + 1;
         PlayerPrefs.SetInt("pldGames", pGames);
         OBMENO_Analytics.Instance.Mixpanel_BestScore(previousRecord2, previousRecord4);
-        OBMENO_Analytics.Instance.Mixapanel_GamePlayed(lastScoreCopy, durationGame, pGames, Constants.mode, watchedAD);
+        OBMENO_Analytics.Instance.Mixapanel_GamePlayed(lastScore, durationGame, pGames, Constants.mode, watchedAD);
 
 
         durationGame = 0;
@@ -1174,7 +1159,7 @@ public class GameController : MonoBehaviour
         GameObject.Find("EarnedDiamonds").SendMessage("SetText");
         ShowUnlock();
 
-        if (lastScoreCopy >= Constants.pointsToRate)
+        if (lastScore >= Constants.pointsToRate)
         {
             OBMENORate.instance.ShowRate();
         }

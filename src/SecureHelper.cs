@@ -143,8 +143,7 @@ public static class SecurePlayerPrefs
     public static bool HasKey(string key)
     {
         var md5 = GenerateMD5(key);
-        var has = PlayerPrefs.HasKey(md5);
-        return has;
+        return PlayerPrefs.HasKey(md5);
     }
 
     private static string GenerateMD5(string text)

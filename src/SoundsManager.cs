@@ -51,29 +51,23 @@ public class SoundsManager : MonoBehaviour {
 	void InitializeGameObjects()
 	{
 		//initialize game objects to each type of sound
-		GameObject g1 = new GameObject ();
-		GameObject g2 = new GameObject ();
-		GameObject g3 = new GameObject ();
-		GameObject g4 = new GameObject ();
-		GameObject g5 = new GameObject ();
+		soundsButtonsGO = new GameObject ();
+		soundsTypeGO = new GameObject ();
+		soundsHexaGO = new GameObject ();
+		soundTunichGO = new GameObject ();
+		soundsGenericGO = new GameObject ();
 		//adding name to it
-		g1.name = "soundButtonsGO";
-		g2.name = "soundsTypeGO";
-		g3.name = "soundsHexaGO";
-		g4.name = "soundTunichGO";
-		g5.name = "soundsGenericGO";
+		soundsButtonsGO.name = "soundButtonsGO";
+		soundsTypeGO.name = "soundsTypeGO";
+		soundsHexaGO.name = "soundsHexaGO";
+		soundTunichGO.name = "soundTunichGO";
+		soundsGenericGO.name = "soundsGenericGO";
 		//add it to hierachy like children of this class that is singleton
-		g1.transform.parent =gameObject.transform;
-		g2.transform.parent =gameObject.transform;
-		g3.transform.parent =gameObject.transform;
-		g4.transform.parent =gameObject.transform;
-		g5.transform.parent =gameObject.transform;
-
-		soundsButtonsGO = g1;
-		soundsTypeGO = g2;
-		soundsHexaGO = g3;
-		soundTunichGO = g4;
-		soundsGenericGO = g5;
+		soundsButtonsGO.transform.parent =gameObject.transform;
+		soundsTypeGO.transform.parent =gameObject.transform;
+		soundsHexaGO.transform.parent =gameObject.transform;
+		soundTunichGO.transform.parent =gameObject.transform;
+		soundsGenericGO.transform.parent =gameObject.transform;
 
 		//add it to a list to easy access it
 		soundsObjects = new List<GameObject>();
