@@ -12,10 +12,6 @@ public class AspectHandler : MonoBehaviour {
 
     public bool registerTutorialEvents;
 
-    public AspectHandler()
-    {
-    }
-
     void Awake()
     {
         registerTutorialEvents = false;

@@ -4,10 +4,6 @@ using UnityEngine.SceneManagement;
 public class Bomb : MonoBehaviour
 {
 
-    public Bomb()
-    {
-    }
-
     private void madePulse()
     {
         if (SceneManager.GetActiveScene().name == "Tutorial")

@@ -18,7 +18,6 @@ public class ClickSound : MonoBehaviour
         button.onClick.AddListener(() =>
         {
             Play_sound_Button();
-            return;
         }
         );
     }

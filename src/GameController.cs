@@ -60,14 +60,7 @@ public class GameController : MonoBehaviour
         if (multiplyTemporal != 1)
         {
             PlayerPrefs.SetInt("OBMENO_mtply", 1);
-            if (Constants.mode == 0)
-            {
-                multiply = multiplyTemporal;
-            }
-            else
-            {
-                multiply = multiplyTemporal;
-            }
+            multiply = multiplyTemporal;
         }
         else
         {
@@ -957,14 +950,7 @@ public class GameController : MonoBehaviour
             freeSlotsTemporalUnrepeated.Remove(found);
 
             _pieces[i].GetComponent<Piece>().rotationIndex = found;
-            if (Constants.debug)
-            {
-                _pieces[i].GetComponent<Piece>().indexSpriteColor = UnityEngine.Random.Range(0, numbersColor);
-            }
-            else
-            {
-                _pieces[i].GetComponent<Piece>().indexSpriteColor = UnityEngine.Random.Range(0, numbersColor);
-            }
+            _pieces[i].GetComponent<Piece>().indexSpriteColor = UnityEngine.Random.Range(0, numbersColor);
             _pieces[i].GetComponent<Piece>().GeneratePiece(positionPiecesOUT[i]);
 
         }

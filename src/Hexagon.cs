@@ -129,7 +129,7 @@ public class Hexagon : MonoBehaviour {
 		{
 			if (elementsFilled.Contains (i))
 			{
-				(orientations).Remove(i);
+				orientations.Remove(i);
 			}
 		}
 		Debug.Log ("SEARCHING FREE POSITION IN HEXAGON " + gameObject.name + ": found total of " + orientations.Count + " free positions");
