@@ -429,8 +429,8 @@ public class AllDialogs : MonoBehaviour {
         }
         else
         {
-            int saver = currentGift + SecurePlayerPrefs.GetInt("_dm", "13210!diamonds");
-            SecurePlayerPrefs.SetInt("_dm", saver, "13210!diamonds");
+            int diamonds = currentGift + SecurePlayerPrefs.GetInt("_dm", "13210!diamonds");
+            SecurePlayerPrefs.SetInt("_dm", diamonds, "13210!diamonds");
             currentGift = 0;
         }
     }

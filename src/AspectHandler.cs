@@ -103,17 +103,17 @@ public class AspectHandler : MonoBehaviour {
 
         float screenRatio = (float)Screen.width / Screen.height;
 
-        float ratio16_9 = 9f / 16f;//9/16 --standard
-        float ratio10_6 = 10f / 16f;//10/16
+        float ratio9_16 = 9f / 16f;//9/16 --standard
+        float ratio10_16 = 10f / 16f;//10/16
         float ratio3_4 = 3f / 4f;//3/4
         float ratio2_3 = 2f / 3f;//2/3
         float ratio3_5 = 3f / 5f;//3/5
-        if (Mathf.Abs(screenRatio - ratio16_9) < 0.01f)
+        if (Mathf.Abs(screenRatio - ratio9_16) < 0.01f)
         {
             aspect = "9:16";
             return aspect;
         }
-        if (Mathf.Abs(screenRatio - ratio10_6) < 0.01f)
+        if (Mathf.Abs(screenRatio - ratio10_16) < 0.01f)
         {
             aspect = "10:16";
             return aspect;

@@ -65,18 +65,18 @@ public class ButtonHandlerInfo : MonoBehaviour
 
     public bool IsApplicationInstalled(string package)
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject pm = ca.Call<AndroidJavaObject>("getPackageManager");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
 
-        AndroidJavaObject installedPackages = pm.Call<AndroidJavaObject>("getInstalledPackages", 0);
+        AndroidJavaObject installedPackages = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
         int size = installedPackages.Call<int>("size");
 
         for (int i = 0; i < size; i++)
         {
-            AndroidJavaObject jo = installedPackages.Call<AndroidJavaObject>("get", i);
-            string packageNew = jo.Get<string>("packageName");          
-            if (packageNew.CompareTo(package) == 0)
+            AndroidJavaObject packageInfo = installedPackages.Call<AndroidJavaObject>("get", i);
+            string packageName = packageInfo.Get<string>("packageName");          
+            if (packageName.CompareTo(package) == 0)
             {
                 return true;
             }

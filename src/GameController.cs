@@ -305,14 +305,14 @@ public class GameController : MonoBehaviour
                 return;
             }
 
-            List<int> freeSLognotRepeate = new List<int>(this.freeSlots);
+            List<int> freeSlotsLeft = new List<int>(this.freeSlots);
 
             foreach (int idxRot in activePiecesFreeRot)
             {
-                if (freeSLognotRepeate.Contains(idxRot))
+                if (freeSlotsLeft.Contains(idxRot))
                 {
                     Debug.Log("VIBRATE ALL PIECES,SEARCH IF SHAKE:  contains " + idxRot);
-                    freeSLognotRepeate.Remove(idxRot);
+                    freeSlotsLeft.Remove(idxRot);
                 }
                 else
                 {
@@ -342,39 +342,39 @@ public class GameController : MonoBehaviour
     void VibrateOnlyPiecesNotPlaceble()
     {
 
-        List<int> freeSLognotRepeate = new List<int>(this.freeSlots);
+        List<int> freeSlotsLeft = new List<int>(this.freeSlots);
 
-        List<GameObject> pceActiveFreeRot = new List<GameObject>();
+        List<GameObject> activePieces = new List<GameObject>();
         foreach (GameObject item in _pieces)
         {
 
             if ((item.activeSelf) && ((item.GetComponent<Piece>().rotationIndex != 100) && (item.GetComponent<Piece>().indexSpriteColor != 100)))
             {
-                pceActiveFreeRot.Add(item);
+                activePieces.Add(item);
             }
         }
 
-        if (pceActiveFreeRot.Count == 0)
+        if (activePieces.Count == 0)
         {
             StopShakePieces();
             return;
         }
 
 
-        List<GameObject> pieceToShake = new List<GameObject>(pceActiveFreeRot);
+        List<GameObject> pieceToShake = new List<GameObject>(activePieces);
 
         List<GameObject> pieceToEvalPossition = new List<GameObject>();
 
-        for (int i = 0; i < pceActiveFreeRot.Count; i++)
+        for (int i = 0; i < activePieces.Count; i++)
         {
-            if (freeSLognotRepeate.Contains(pceActiveFreeRot[i].GetComponent<Piece>().rotationIndex))
+            if (freeSlotsLeft.Contains(activePieces[i].GetComponent<Piece>().rotationIndex))
             {
-                pieceToShake.Remove(pceActiveFreeRot[i]);
-                freeSLognotRepeate.Remove(pceActiveFreeRot[i].GetComponent<Piece>().rotationIndex);
+                pieceToShake.Remove(activePieces[i]);
+                freeSlotsLeft.Remove(activePieces[i].GetComponent<Piece>().rotationIndex);
             }
             else
             {
-                pieceToEvalPossition.Add(pceActiveFreeRot[i]);
+                pieceToEvalPossition.Add(activePieces[i]);
                 continue;
             }
         }
@@ -392,7 +392,7 @@ public class GameController : MonoBehaviour
         }
 
 
-        foreach (GameObject item in pceActiveFreeRot)
+        foreach (GameObject item in activePieces)
         {
             if ((!pieceToShake.Contains(item)) && (rotPieceNotPositioned.Contains(item.GetComponent<Piece>().rotationIndex)))
             {
@@ -636,12 +636,12 @@ public class GameController : MonoBehaviour
                 while (hexagonToExplode.Count != numberOfHexagonToExplode)
                 {
                     int index = 0;
-                    int chMax = 0;
+                    int mostFilled = 0;
                     for (int i = 0; i < uncomplete.Count; i++)
                     {
-                        if (uncomplete[i].GetComponent<Hexagon>().elementsFilled.Count >= chMax)
+                        if (uncomplete[i].GetComponent<Hexagon>().elementsFilled.Count >= mostFilled)
                         {
-                            chMax = uncomplete[i].GetComponent<Hexagon>().elementsFilled.Count;
+                            mostFilled = uncomplete[i].GetComponent<Hexagon>().elementsFilled.Count;
                             index = i;
                         }
                     }
@@ -674,12 +674,12 @@ public class GameController : MonoBehaviour
                     while (hexagonToExplode.Count != numberOfHexagonToExplode)
                     {
                         int index = 0;
-                        int chMax = 100;
+                        int fewestFilled = 100;
                         for (int i = 0; i < filledBySameColor.Count; i++)
                         {
-                            if (filledBySameColor[i].GetComponent<Hexagon>().elementsFilled.Count <= chMax)
+                            if (filledBySameColor[i].GetComponent<Hexagon>().elementsFilled.Count <= fewestFilled)
                             {
-                                chMax = filledBySameColor[i].GetComponent<Hexagon>().elementsFilled.Count;
+                                fewestFilled = filledBySameColor[i].GetComponent<Hexagon>().elementsFilled.Count;
                                 index = i;
                             }
                         }
@@ -1124,18 +1124,18 @@ public class GameController : MonoBehaviour
         isFinshed = true;
         lastScore = score.GetComponent<Score>().GetScore();
 
-        int previousRecord2 = SecurePlayerPrefs.GetInt("_bs0", "901074!bestScore0");
-        int previousRecord4 = SecurePlayerPrefs.GetInt("_bs2", "901074!bestScore2");
-        int pGames = PlayerPrefs.GetInt("pldGames", 0);
-        pGames = pGames + 1;
-        PlayerPrefs.SetInt("pldGames", pGames);
-        OBMENO_Analytics.Instance.Mixpanel_BestScore(previousRecord2, previousRecord4);
-        OBMENO_Analytics.Instance.Mixapanel_GamePlayed(lastScore, durationGame, pGames, Constants.mode, watchedAD);
+        int bestScoreEasy = SecurePlayerPrefs.GetInt("_bs0", "901074!bestScore0");
+        int bestScoreHard = SecurePlayerPrefs.GetInt("_bs2", "901074!bestScore2");
+        int playedGames = PlayerPrefs.GetInt("pldGames", 0);
+        playedGames = playedGames + 1;
+        PlayerPrefs.SetInt("pldGames", playedGames);
+        OBMENO_Analytics.Instance.Mixpanel_BestScore(bestScoreEasy, bestScoreHard);
+        OBMENO_Analytics.Instance.Mixapanel_GamePlayed(lastScore, durationGame, playedGames, Constants.mode, watchedAD);
 
 
         durationGame = 0;
         watchedAD = false;
-        OBMENO_Analytics.Instance.PlayedGames(lastScore, pGames, false);
+        OBMENO_Analytics.Instance.PlayedGames(lastScore, playedGames, false);
         OBMENO_Analytics.Instance.PlayedAGameEvent(lastScore);
         SocialManager.Instance.SendMessage("RecordAScore", lastScore);
         StopShakePieces();

@@ -35,11 +35,11 @@ public class PushInit : MonoBehaviour {
 
     private void CreateGifts()
     {
-        var start = 0;
+        var gift = 0;
         for (int i = 0; i < 4; i++)
         {
-            start = 250 + 250 * i;
-            gifts.Add(start.ToString());
+            gift = 250 + 250 * i;
+            gifts.Add(gift.ToString());
         }
     }
 

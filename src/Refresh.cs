@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class Refresh : MonoBehaviour {
-    Image sr;
+    Image image;
     private bool isRefreshPressed;
 	
     void Awake()
@@ -13,16 +13,16 @@ public class Refresh : MonoBehaviour {
     void Start () 
     {
         isRefreshPressed = false;
-        sr = GetComponent<Image>();
-        sr.color = Constants.gpHexaSelectionWrong[Constants.theme];
+        image = GetComponent<Image>();
+        image.color = Constants.gpHexaSelectionWrong[Constants.theme];
 	}
 
 	// Update is called once per frame
 	void Update () 
     {
-        if(sr.color != Constants.gpHexaSelectionWrong[Constants.theme])
+        if(image.color != Constants.gpHexaSelectionWrong[Constants.theme])
         {
-            sr.color = Constants.gpHexaSelectionWrong[Constants.theme];
+            image.color = Constants.gpHexaSelectionWrong[Constants.theme];
         }
 	}
 

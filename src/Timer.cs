@@ -91,18 +91,18 @@ public class Timer : MonoBehaviour
 			nextday = true;
 		}
 
-		int num_seconds;
+		int target_seconds;
 
 		if (nextday) {
-			num_seconds = (target.Hour + 24) * 60 * 60 + target.Minute * 60 + target.Second;
+			target_seconds = (target.Hour + 24) * 60 * 60 + target.Minute * 60 + target.Second;
 		} else {
-			num_seconds = target.Hour * 60 * 60 + target.Minute * 60 + target.Second;
+			target_seconds = target.Hour * 60 * 60 + target.Minute * 60 + target.Second;
 		}
 		
 		
-		int num_seconds2 = now.Hour * 60 * 60 + now.Minute * 60 + now.Second;
+		int now_seconds = now.Hour * 60 * 60 + now.Minute * 60 + now.Second;
 		
-		int left = num_seconds - num_seconds2;
+		int left = target_seconds - now_seconds;
 
 		if (left <= 0 || left > 7300)
 			return 0;
