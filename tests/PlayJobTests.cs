@@ -1,4 +1,4 @@
-// One short test a job of JOBS.md, through the player's scenes and commands.
+// One short test a job J1..J10 of JOBS.md (launch, tutorial, modes, play, theme, the board), through the player's scenes and commands.
 using System;
 using System.IO;
 using System.Linq;
@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class JobTests
+public class PlayJobTests
 {
     [Fact]
     public void J1_FirstLaunchOpensTutorialThenMain()

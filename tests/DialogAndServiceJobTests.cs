@@ -1,4 +1,4 @@
-// One short test a job J11..J20 of JOBS.md, through the player's scenes and commands.
+// One short test a job J11..J20 of JOBS.md (dialogs, saving, store, gifts, Info, ads, sign-in, analytics, audio), through the player's scenes and commands.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -9,7 +9,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-public class JobTests2
+public class DialogAndServiceJobTests
 {
     // A board stored the way the game stores it: slot 0 is taken on every hexagon but the free one
     // (-1: none) and the three pieces all need slot 0; the tunich is empty. The gift is already taken.
